@@ -150,7 +150,7 @@ namespace StandIn
                     break;
                 case ContentControl c: Walk(c.Content); break;
                 case Image { Source: BitmapSource picture }:
-                    using (var file = File.Create(Path.Combine(Dir, "screen.png"))) picture.Encode(file, SKEncodedImageFormat.Png, 100);
+                    using (var file = File.Create(Path.Combine(Dir, "screen.png"))) picture.Encode(file, SKEncodedImageFormat.Png, 100, picture.PixelWidth, picture.PixelHeight);
                     Screen.WriteLine($"[picture {picture.PixelWidth}x{picture.PixelHeight}, in screen.png]");
                     break;
             }

@@ -12,7 +12,7 @@ namespace System.Windows.Media
 
 namespace System.Windows.Media.Imaging
 {
-    public enum BitmapCreateOptions { None, DelayCreation, IgnoreImageCache, BackgroundCreation }
+    public enum BitmapCreateOptions { None, DelayCreation }
 
     public class BitmapSource : ImageSource
     {
@@ -31,12 +31,12 @@ namespace System.Windows.Media.Imaging
             Marshal.Copy(bitmap.GetPixels(), pixels, 0, pixels.Length);
         }
 
-        internal void Encode(Stream stream, SKEncodedImageFormat format, int quality, int width = 0, int height = 0)
+        internal void Encode(Stream stream, SKEncodedImageFormat format, int quality, int width, int height)
         {
             using var bitmap = new SKBitmap(Info(PixelWidth, PixelHeight));
             Marshal.Copy(pixels, 0, bitmap.GetPixels(), pixels.Length);
-            using var sized = width == 0 || (width == PixelWidth && height == PixelHeight) ? bitmap.Copy() : bitmap.Resize(Info(width, height), SKSamplingOptions.Default);
-            sized.Encode(stream, format, quality);
+            using var sized = width == PixelWidth && height == PixelHeight ? null : bitmap.Resize(Info(width, height), SKSamplingOptions.Default);
+            (sized ?? bitmap).Encode(stream, format, quality);
         }
 
         static SKImageInfo Info(int width, int height) => new(width, height, SKColorType.Bgra8888, SKAlphaType.Premul);

@@ -7,19 +7,14 @@ using StandIn;
 
 namespace System.Windows.Navigation
 {
-    public enum NavigationMode { New, Back, Forward, Refresh }
+    public enum NavigationMode { New, Back }
 
     public class NavigationEventArgs : EventArgs
     {
         public NavigationMode NavigationMode { get; internal set; }
     }
 
-    public class NavigationFailedEventArgs : EventArgs
-    {
-        public Uri Uri { get; internal set; }
-        public Exception Exception { get; internal set; }
-        public bool Handled { get; set; }
-    }
+    public class NavigationFailedEventArgs : EventArgs { }
 
     public delegate void NavigatedEventHandler(object sender, NavigationEventArgs e);
     public delegate void NavigationFailedEventHandler(object sender, NavigationFailedEventArgs e);
@@ -44,7 +39,7 @@ namespace System.Windows.Navigation
                 var view = Application.Read(parts[0]);
                 if (view == null)
                 {
-                    NavigationFailed?.Invoke(Frame, new NavigationFailedEventArgs { Uri = source, Exception = new InvalidOperationException("No XAML was found at " + parts[0]) });
+                    NavigationFailed?.Invoke(Frame, new NavigationFailedEventArgs());
                     return;
                 }
                 var page = (PhoneApplicationPage)Activator.CreateInstance(Application.ClassOf(view));

@@ -103,8 +103,8 @@ namespace System.Windows
         internal void OnLoaded() => Loaded?.Invoke(this, new RoutedEventArgs());
     }
 
-    public enum MessageBoxButton { OK, OKCancel }
-    public enum MessageBoxResult { None, OK, Cancel }
+    public enum MessageBoxButton { OK }
+    public enum MessageBoxResult { OK }
 
     public static class MessageBox
     {

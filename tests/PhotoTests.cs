@@ -12,6 +12,15 @@ namespace PhotoRotator.Tests
 
         void StartShared() => Start("/MainPage.xaml?token=" + Path.GetFileName(Picture(Path.Combine(Dir, "Pictures", "beach.png"))));
 
+        /// <summary>The transform page shows the picture; Back returns to MainPage without reopening it.</summary>
+        static void ShowsTheOriginalUntilBack()
+        {
+            Assert.IsType<TransformedImage>(Page);
+            Assert.Equal(Original, Shown());
+            Device.Input("back");
+            Assert.IsType<MainPage>(Page);
+        }
+
         [Theory]
         [InlineData("相册")]
         [InlineData("拍照")]
@@ -21,10 +30,7 @@ namespace PhotoRotator.Tests
             Start();
             Tap(button);
             Device.Input(file);
-            Assert.IsType<TransformedImage>(Page);
-            Assert.Equal(Original, Shown());
-            Device.Input("back");
-            Assert.IsType<MainPage>(Page);
+            ShowsTheOriginalUntilBack();
         }
 
         [Fact]
@@ -42,10 +48,7 @@ namespace PhotoRotator.Tests
         public void SharedPhotoOpensOnceFromItsToken()
         {
             StartShared();
-            Assert.IsType<TransformedImage>(Page);
-            Assert.Equal(Original, Shown());
-            Device.Input("back");
-            Assert.IsType<MainPage>(Page);
+            ShowsTheOriginalUntilBack();
         }
 
         [Fact]
