@@ -26,9 +26,6 @@ namespace PhotoRotator.HelperClass
                 }
             }
 
-            TempBitmap = new WriteableBitmap(wb.PixelWidth, wb.PixelHeight);
-            Pixels = new int[wb.PixelWidth, wb.PixelHeight];
-
             for (int row = 0; row < Pixels1.GetLength(1); row++)
             {
                 for (int col = 0; col < Pixels1.GetLength(0); col++)
@@ -83,15 +80,13 @@ namespace PhotoRotator.HelperClass
                 case -360:
                     {
                         WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelWidth, wb.PixelHeight);
-                        int[,] Pixels4 = new int[wb.PixelWidth, wb.PixelHeight];
                         // Pixels1 is copied straight back because 0 and 360 degrees change
                         // nothing.
-                        Pixels4 = Pixels1;
-                        for (int row = 0; row < Pixels4.GetLength(1); row++)
+                        for (int row = 0; row < Pixels1.GetLength(1); row++)
                         {
-                            for (int col = 0; col < Pixels4.GetLength(0); col++)
+                            for (int col = 0; col < Pixels1.GetLength(0); col++)
                             {
-                                TempBitmap.Pixels[TempBitmap.PixelWidth * row + col] = Pixels4[col, row];
+                                TempBitmap.Pixels[TempBitmap.PixelWidth * row + col] = Pixels1[col, row];
                             }
                         }
                         return TempBitmap;
