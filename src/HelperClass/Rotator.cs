@@ -11,10 +11,10 @@ namespace PhotoRotator.HelperClass
         public static WriteableBitmap WBMirror(WriteableBitmap wb)
         {
             WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelWidth, wb.PixelHeight);
-            // Pixels1 holds the source as [x, y]; Pixels receives the transformed result before it
-            // is written back row by row.
+            // SourcePixels holds the source as [x, y]; Pixels receives the transformed result before
+            // it is written back row by row.
             int[,] Pixels = new int[wb.PixelWidth, wb.PixelHeight];
-            int[,] Pixels1 = new int[wb.PixelWidth, wb.PixelHeight];
+            int[,] SourcePixels = new int[wb.PixelWidth, wb.PixelHeight];
 
             for (int y = 0; y < wb.PixelHeight; y++)
             {
@@ -22,17 +22,17 @@ namespace PhotoRotator.HelperClass
                 {
                     // WriteableBitmap.Pixels is a flat row-major array, so pixel (x, y) sits at
                     // width * y + x.
-                    Pixels1[x, y] = wb.Pixels[wb.PixelWidth * y + x];
+                    SourcePixels[x, y] = wb.Pixels[wb.PixelWidth * y + x];
                 }
             }
 
-            for (int row = 0; row < Pixels1.GetLength(1); row++)
+            for (int row = 0; row < SourcePixels.GetLength(1); row++)
             {
-                for (int col = 0; col < Pixels1.GetLength(0); col++)
+                for (int col = 0; col < SourcePixels.GetLength(0); col++)
                 {
                     // Horizontal flip: column col moves to width - col - 1, so in a 4-wide image
                     // column 0 becomes 3 and 1 becomes 2.
-                    Pixels[Pixels1.GetLength(0) - col - 1, row] = Pixels1[col, row];
+                    Pixels[SourcePixels.GetLength(0) - col - 1, row] = SourcePixels[col, row];
                 }
             }
 
@@ -54,18 +54,18 @@ namespace PhotoRotator.HelperClass
         public static WriteableBitmap WBRotate(WriteableBitmap wb, int CounterclockwiseAngle)
         {
             // New size of image will be - 
-            // 1) WBRotate by _0_ degree, WriteableBitmap does not have to be changed-
-            // 2) WBRotate by _90_ degree, width has changed with height.
-            // 3) WBRotate by _180_ degree, width and height stay the same.
-            // 4) WBRotate by _270_ degree, width has changed with height.
+            // 1) Rotate by _0_ degree, WriteableBitmap does not have to be changed-
+            // 2) Rotate by _90_ degree, width has changed with height.
+            // 3) Rotate by _180_ degree, width and height stay the same.
+            // 4) Rotate by _270_ degree, width has changed with height.
 
             int x, y;
-            int[,] Pixels1 = new int[wb.PixelWidth, wb.PixelHeight];
+            int[,] SourcePixels = new int[wb.PixelWidth, wb.PixelHeight];
             for (y = 0; y < wb.PixelHeight; y++)
             {
                 for (x = 0; x < wb.PixelWidth; x++)
                 {
-                    Pixels1[x, y] = wb.Pixels[wb.PixelWidth * y + x];
+                    SourcePixels[x, y] = wb.Pixels[wb.PixelWidth * y + x];
                 }
             }
 
@@ -80,13 +80,13 @@ namespace PhotoRotator.HelperClass
                 case -360:
                     {
                         WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelWidth, wb.PixelHeight);
-                        // Pixels1 is copied straight back because 0 and 360 degrees change
+                        // SourcePixels is copied straight back because 0 and 360 degrees change
                         // nothing.
-                        for (int row = 0; row < Pixels1.GetLength(1); row++)
+                        for (int row = 0; row < SourcePixels.GetLength(1); row++)
                         {
-                            for (int col = 0; col < Pixels1.GetLength(0); col++)
+                            for (int col = 0; col < SourcePixels.GetLength(0); col++)
                             {
-                                TempBitmap.Pixels[TempBitmap.PixelWidth * row + col] = Pixels1[col, row];
+                                TempBitmap.Pixels[TempBitmap.PixelWidth * row + col] = SourcePixels[col, row];
                             }
                         }
                         return TempBitmap;
@@ -100,13 +100,13 @@ namespace PhotoRotator.HelperClass
                         // Quarter turns swap the sides: a 640x480 source gives a 480x640 bitmap.
                         WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelHeight, wb.PixelWidth);
                         int[,] Pixels = new int[wb.PixelHeight, wb.PixelWidth];
-                        for (int row = 0; row < Pixels1.GetLength(0); row++)
+                        for (int col = 0; col < SourcePixels.GetLength(0); col++)
                         {
-                            for (int col = 0; col < Pixels1.GetLength(1); col++)
+                            for (int row = 0; row < SourcePixels.GetLength(1); row++)
                             {
                                 // Source (x, y) goes to (y, width - x - 1), so the top-right
                                 // corner of the source ends up at the top-left.
-                                Pixels[col, Pixels1.GetLength(0) - row - 1] = Pixels1[row, col];
+                                Pixels[row, SourcePixels.GetLength(0) - col - 1] = SourcePixels[col, row];
                             }
                         }
                         for (int row = 0; row < Pixels.GetLength(1); row++)
@@ -126,13 +126,13 @@ namespace PhotoRotator.HelperClass
                     {
                         WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelWidth, wb.PixelHeight);
                         int[,] Pixels = new int[wb.PixelWidth, wb.PixelHeight];
-                        for (int row = 0; row < Pixels1.GetLength(0); row++)
+                        for (int col = 0; col < SourcePixels.GetLength(0); col++)
                         {
-                            for (int col = 0; col < Pixels1.GetLength(1); col++)
+                            for (int row = 0; row < SourcePixels.GetLength(1); row++)
                             {
                                 // A half turn reverses both axes: (x, y) goes to (width - x - 1,
                                 // height - y - 1), and the size stays the same.
-                                Pixels[Pixels1.GetLength(0) - row - 1, Pixels1.GetLength(1) - col - 1] = Pixels1[row, col];
+                                Pixels[SourcePixels.GetLength(0) - col - 1, SourcePixels.GetLength(1) - row - 1] = SourcePixels[col, row];
                             }
                         }
                         for (int row = 0; row < Pixels.GetLength(1); row++)
@@ -152,13 +152,13 @@ namespace PhotoRotator.HelperClass
                     {
                         WriteableBitmap TempBitmap = new WriteableBitmap(wb.PixelHeight, wb.PixelWidth);
                         int[,] Pixels = new int[wb.PixelHeight, wb.PixelWidth];
-                        for (int row = 0; row < Pixels1.GetLength(0); row++)
+                        for (int col = 0; col < SourcePixels.GetLength(0); col++)
                         {
-                            for (int col = 0; col < Pixels1.GetLength(1); col++)
+                            for (int row = 0; row < SourcePixels.GetLength(1); row++)
                             {
                                 // Source (x, y) goes to (height - y - 1, x), so the bottom-left
                                 // corner of the source ends up at the top-left.
-                                Pixels[Pixels1.GetLength(1) - col - 1, row] = Pixels1[row, col];
+                                Pixels[SourcePixels.GetLength(1) - row - 1, col] = SourcePixels[col, row];
                             }
                         }
                         for (int row = 0; row < Pixels.GetLength(1); row++)
